@@ -28,10 +28,11 @@ public class Input : MonoBehaviour
     public List<MemberTAble.Member> input_member = new List<MemberTAble.Member>();
     public string Inputname;
     /// <summary>
-    /// Appends to input_member without clearing it, so a second call adds another eleven entries.
+    /// Starts from an empty input_member, so a retried call holds only the eleven cards on screen.
     /// </summary>
     public void Click()
     {
+        input_member.Clear();
         OneInput(card1);
         OneInput(card2);
         OneInput(card3);
@@ -49,8 +50,7 @@ public class Input : MonoBehaviour
     private void OneInput(GameObject card)
     {
         string na = card.transform.GetChild(0).GetComponent<TMP_InputField>().text;
-        // int.Parse throws on empty or non-numeric text, which stops Click partway with the
-        // earlier cards already added.
+        // int.Parse throws on empty or non-numeric text, which stops Click partway.
         int att = int.Parse(card.transform.GetChild(1).GetComponent<TMP_InputField>().text);
         string pos = card.transform.GetChild(2).GetComponent<TMP_InputField>().text;
         int def = int.Parse(card.transform.GetChild(3).GetComponent<TMP_InputField>().text);

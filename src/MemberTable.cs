@@ -80,7 +80,7 @@ public class MemberTAble : MonoBehaviour
     {
         int index = membertable.FindIndex(x => x.name == name);
         var change = membertable[index];
-        change.position = change.position + pos;
+        change.position = pos;
         membertable[index] = change;
     }
 
