@@ -112,12 +112,11 @@ public class MemberTAble : MonoBehaviour
     {
         string name = mem.name;
 
-        // Membership is tested by name, but Remove matches the whole struct, so every field has to
-        // be equal for an entry to go.
+        // Membership is tested by name, and the first entry of that name goes.
         var contains = membertable.ConvertAll(x => x.name).Contains(name);
         if (contains)
         {
-            membertable.Remove(mem);
+            membertable.RemoveAt(membertable.FindIndex(x => x.name == name));
         }
         else
         {

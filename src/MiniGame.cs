@@ -17,7 +17,7 @@ public class MiniGame : MonoBehaviour
         int rndNum = 0;
         for (int i = 0; i < n; i++)
         {
-            rndNum = rndNum + UnityEngine.Random.Range(1, 10) * 10 ^ n;
+            rndNum = rndNum + UnityEngine.Random.Range(1, 10) * (int)System.Math.Pow(10, i);
         }
         return rndNum;
     }

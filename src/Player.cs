@@ -68,7 +68,7 @@ public class Player : MonoBehaviour
     void Start()
     {
        
-        Screen.SetResolution(1080, 1092, true);
+        Screen.SetResolution(1080, 1920, true);
         // Needs the "Input" object carried over from the entry scene, or Find returns null.
         var input = GameObject.Find("Input").GetComponent<Input>();
         var members = GameObject.Find("Dummy").GetComponent<MemberTAble>();

@@ -37,6 +37,7 @@ public class Shop : MonoBehaviour
             player.ChangingInput(mem, true);
         }
         ShowMembers.Clear();
+        ShowShop();
     }
 
     /// <summary>

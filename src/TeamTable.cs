@@ -189,7 +189,7 @@ public class TeamTable : MonoBehaviour
 
     private void PowerUpdate()
     {
-        // int.Parse throws if the field is empty or not a number.
-        powerIncreasing = int.Parse(PowerText.GetComponent<TMP_InputField>().text);
+        // An empty or non-numeric field keeps the last increase.
+        powerIncreasing = int.TryParse(PowerText.GetComponent<TMP_InputField>().text, out var value) ? value : powerIncreasing;
     }
 }

@@ -150,7 +150,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Power_rises_every_minute_by_the_power_field()
+    public void Power_rises_every_minute_by_the_power_field_and_keeps_the_last_number()
     {
         Enter();
         var table = Dummy<TeamTable>();
@@ -158,9 +158,8 @@ public class GameTests
         var before = Rivals();
         Do("type PowerText 7", "wait 60");
         Assert.Equal(before.Select(p => p + 7), Rivals());
-        Do("type PowerText x");
-        Assert.Contains("FormatException", Log("wait 60"));
-        Assert.Equal(before.Select(p => p + 7), Rivals());
+        Do("type PowerText x", "wait 60");
+        Assert.Equal(before.Select(p => p + 14), Rivals());
     }
 
     [Fact]
@@ -252,6 +251,7 @@ public class GameTests
             for (int i = 0; i < 20; i++)
             {
                 var t = game.gameTable.ToList();
+                Assert.All(t, n => Assert.InRange(n, 11, 99));
                 Assert.Equal($"{t[0]}  + {t[1]}  vs  {t[2]}   +  {t[3]} ", Text("Numbers"));
                 var won = check == "Check1" ? t[0] + t[1] > t[2] + t[3] : t[0] + t[1] < t[2] + t[3];
                 var money = Money;
@@ -295,6 +295,7 @@ public class GameTests
         var extra = new MemberTAble.Member("X", 1, 1, 1, "GK");
         table.ChangeMember(extra);
         Assert.Equal(extra, Squad[11]);
+        table.ChangeAttack("X", 1);
         table.ChangeMember(extra);
         Assert.Equal(11, Squad.Count);
     }
