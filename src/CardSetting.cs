@@ -13,7 +13,7 @@ public class CardSetting : MonoBehaviour
     /// Child 0 must hold the name text and child 1 the stats line, each with a TextMeshProUGUI, or
     /// GetComponent returns null and the assignment throws.
     /// </summary>
-    public void CardSet(global::MemberTAble.Member mem)
+    public void CardSet(MemberTAble.Member mem)
     {
        transform.GetChild(0).GetComponent<TextMeshProUGUI>().text  = mem.name;
        transform.GetChild(1).GetComponent<TextMeshProUGUI>().text = $"Att {mem.attack} Def {mem.defense} Position {mem.position}  reputation {mem.reputation}";
