@@ -26,9 +26,9 @@ public class Player : MonoBehaviour
     {
         var members = GameObject.Find("Dummy").GetComponent<MemberTAble>();
         var output = 0;
-        foreach (var power in members.membertable)
+        foreach (var member in members.membertable)
         {
-            output = output + power.attack + power.defense;
+            output = output + member.attack + member.defense;
         }
         return output;
     }

@@ -45,15 +45,15 @@ public class Shop : MonoBehaviour
     /// </summary>
     private void SelectMember()
     {
-        List<MemberTAble.Member> Garbage = new List<MemberTAble.Member>();
-        Garbage.Clear();
-        while(Garbage.Count<3 && ShopMembers.Count > 0)
+        List<MemberTAble.Member> selected = new List<MemberTAble.Member>();
+        selected.Clear();
+        while(selected.Count<3 && ShopMembers.Count > 0)
         {
             var rndIndex = UnityEngine.Random.Range(0, ShopMembers.Count);
-            Garbage.Add(ShopMembers[rndIndex]);
+            selected.Add(ShopMembers[rndIndex]);
         }
         ShowMembers.Clear();
-        ShowMembers = new List<MemberTAble.Member>(Garbage);
+        ShowMembers = new List<MemberTAble.Member>(selected);
         ShowShop();
 
     }

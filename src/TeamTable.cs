@@ -54,16 +54,16 @@ public class TeamTable : MonoBehaviour
         teamsdata = new List<Team>();
     }
 
-    public void CreatePlayerTeam(string teamName, int input) {
-        var teamname = new Team(teamName, 0, 0, input,0);
-        teamsdata.Add(teamname);
+    public void CreatePlayerTeam(string teamName, int power) {
+        var team = new Team(teamName, 0, 0, power,0);
+        teamsdata.Add(team);
     }
 
-    public void SetPlayerTeam(string teamname, int input)
+    public void SetPlayerTeam(string teamname, int power)
     {
         int index = teamsdata.FindIndex(x => x.teamname == teamname);
         var change = teamsdata[index];
-        change.power = input;
+        change.power = power;
         teamsdata[index] = change;
     }
     public void RoundStart(int teamIndex1, int teamIndex2)
