@@ -29,7 +29,7 @@ public class MiniGame : MonoBehaviour
         gameTable.Add(NumberGenerator(2));
         gameTable.Add(NumberGenerator(2));
         Debug.Log(gameTable.Count.ToString());
-        var output = string.Format($"{gameTable[0]}  + {gameTable[1]}  vs  {gameTable[2]}   +  {gameTable[3]} ");
+        var output = $"{gameTable[0]}  + {gameTable[1]}  vs  {gameTable[2]}   +  {gameTable[3]} ";
         NumberObject.GetComponent<TextMeshProUGUI>().text = output;
     }
 

@@ -16,7 +16,7 @@ public class Player : MonoBehaviour
 
     public void SetMoney()
     {
-        moneyText.GetComponent<TextMeshProUGUI>().text = string.Format($"Money : {money}");
+        moneyText.GetComponent<TextMeshProUGUI>().text = $"Money : {money}";
     }
 
     /// <summary>

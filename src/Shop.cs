@@ -46,7 +46,6 @@ public class Shop : MonoBehaviour
     private void SelectMember()
     {
         List<MemberTAble.Member> selected = new List<MemberTAble.Member>();
-        selected.Clear();
         while(selected.Count<3 && ShopMembers.Count > 0)
         {
             var rndIndex = UnityEngine.Random.Range(0, ShopMembers.Count);

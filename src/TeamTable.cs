@@ -180,9 +180,8 @@ public class TeamTable : MonoBehaviour
         PowerUpdate();
         for(int i = 0; i < teamsdata.Count; i++)
         {
-            var change = teamsdata[i].power + powerIncreasing;
             var team = teamsdata[i];
-            team.power = change;
+            team.power = team.power + powerIncreasing;
             teamsdata[i] = team;
         }
     }
